@@ -1,0 +1,9 @@
+namespace PlayerHost
+{
+    public static class GamePlayScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PlayerHost
+{
+    public static class UpgradeScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}
