@@ -311,13 +311,12 @@ public class UI_Manager : MonoBehaviour
 		// Progress only moves forward when the level just beaten is the highest unlocked one, so
 		// replaying older levels gives no progress.
 		if (StaticVariableClass.CurrentLevel == PlayerPrefs.GetInt ("HighestLevelUnlocked")) {
-			// LevelsCompleted stops growing at one below the level count. With that cap, the check
-			// below for all levels unlocked is only reached if the stored value is already at the
-			// count or higher.
+			// LevelsCompleted stops growing at one below the level count, the value at which the
+			// last level is unlocked, so reaching that cap means all levels are unlocked.
 			if (PlayerPrefs.GetInt ("LevelsCompleted") < (StaticVariableClass.currentLevelsPresentInGame - 1))
 				PlayerPrefs.SetInt ("LevelsCompleted", PlayerPrefs.GetInt ("LevelsCompleted") + 1);
 
-			if (PlayerPrefs.GetInt ("LevelsCompleted") >= StaticVariableClass.currentLevelsPresentInGame)
+			if (PlayerPrefs.GetInt ("LevelsCompleted") >= (StaticVariableClass.currentLevelsPresentInGame - 1))
 				PlayerPrefs.SetString ("AllLevelsUnlocked", "true");
 			
 		}
@@ -475,6 +474,8 @@ public class UI_Manager : MonoBehaviour
 		gamePlay_Btns [2].GetComponent<Slider> ().value = 1f;
 		checkParking.hitCount = 0;
 
+		GamePlayUION ();
+
 		if (timeCompleted) {
 			timeCompleted = false;
 			parkStarted = true;
@@ -487,8 +488,6 @@ public class UI_Manager : MonoBehaviour
 		for (int i = 0; i < GameManager._instance.parkImages.Length; i++) {
 			ParkMode._instance.OnParkImages ();
 		}
-
-		GamePlayUION ();
 	}
 
 	public void GamePlayTimer()
