@@ -96,6 +96,7 @@ namespace PlayerHost
             if (!button) { Console.WriteLine("no button named " + name); return; }
             string why = Blocked(button);
             if (why != null) { Console.WriteLine(name + ": nothing happens, " + why); return; }
+            Console.WriteLine("clicked " + name);
             button.onClick.Invoke();
             Frame();
         }
@@ -113,6 +114,7 @@ namespace PlayerHost
             if (!control) { Console.WriteLine("no slider or dropdown named " + name); return; }
             string why = Blocked(control);
             if (why != null) { Console.WriteLine(name + ": nothing happens, " + why); return; }
+            Console.WriteLine(name + " set to " + value.ToString(CultureInfo.InvariantCulture));
             if (control is Slider slider) slider.value = value;
             else ((Dropdown)control).value = (int)value;
             Frame();
@@ -124,6 +126,7 @@ namespace PlayerHost
             Collider other = Find<Collider>(name);
             GameObject car = Scenes.PlayerCar == null ? null : Scenes.PlayerCar();
             if (!other || !other.gameObject.activeInHierarchy || !car) { Console.WriteLine("no " + (car ? "trigger named " + name : "car to drive")); return; }
+            Console.WriteLine("the car " + (begin ? "touches " : "leaves ") + name);
             foreach (Collider body in Colliders(car.transform))
             {
                 if (begin) EngineLoop.BeginContact(body.gameObject, other);
@@ -150,6 +153,7 @@ namespace PlayerHost
                 return;
             }
             for (int i = 0; i < Math.Round(s * FramesPerSecond); i++) Frame();
+            Console.WriteLine(seconds + " s passed");
         }
 
         /// <summary>Each label the player can see: active, not scaled away, its canvas on, not faded out.</summary>
