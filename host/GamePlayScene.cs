@@ -25,9 +25,7 @@ namespace PlayerHost
             CharaterEnteringAnimationsManager enter = characters.CharacterEnteringCar.AddComponent<CharaterEnteringAnimationsManager>();
             enter.openDoorSound = Kit.Sound("openDoorSound", characters.CharacterEnteringCar);
             enter.closeDoorSound = Kit.Sound("closeDoorSound", characters.CharacterEnteringCar);
-            EnterCarAnimation clip = characters.CharacterEnteringCar.AddComponent<EnterCarAnimation>();
-            clip.events = new[] { "OpenDoor", "CloseDoor", "StartEngine" };
-            clip.times = new[] { 0.5f, 1.5f, 2f };
+            Kit.EnterCarClip(characters.CharacterEnteringCar, "StartEngine");
 
             ui.gamePlayCamera = ui.myGamePlayCameraObj = Kit.Obj("gamePlayCamera");
             ui.gamePlayCamera.AddComponent<Camera>();

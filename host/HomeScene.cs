@@ -34,9 +34,7 @@ namespace PlayerHost
             TutoEnterAnim enter = menu.animCharacter.AddComponent<TutoEnterAnim>();
             enter.openDoorSound = Kit.Sound("openDoorSound", menu.animCharacter);
             enter.closeDoorSound = Kit.Sound("closeDoorSound", menu.animCharacter);
-            EnterCarAnimation clip = menu.animCharacter.AddComponent<EnterCarAnimation>();
-            clip.events = new[] { "OpenDoor", "CloseDoor", "StartTutorial" };
-            clip.times = new[] { 0.5f, 1.5f, 2f };
+            Kit.EnterCarClip(menu.animCharacter, "StartTutorial");
             menu.playAreaCar = Kit.Obj("playAreaCar");
             menu.playAreaCar.AddComponent<RotateObj>();
 

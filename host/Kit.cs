@@ -68,6 +68,14 @@ namespace PlayerHost
             return image;
         }
 
+        /// <summary>The character's enter-car animation: it opens the door, shuts it, then calls lastEvent.</summary>
+        public static void EnterCarClip(GameObject character, string lastEvent)
+        {
+            EnterCarAnimation clip = character.AddComponent<EnterCarAnimation>();
+            clip.events = new[] { "OpenDoor", "CloseDoor", lastEvent };
+            clip.times = new[] { 0.5f, 1.5f, 2f };
+        }
+
         /// <summary>The loading page: hidden until the scene to load is set, then it loads it.</summary>
         public static GameObject Loading(string name, GameObject parent)
         {
