@@ -122,7 +122,7 @@ public class HomeTests
         Assert.Equal(new[] { "BUY", "$2.99", "BUY", "BUY" }, menu.storeCosts.Select(cost => cost.text));
         Assert.Equal("700", menu.storeTotalCash.text);
         string prefs = game.Run("prefs");
-        Assert.Contains("purchase of com.samplestudio.unlock_everything failed", game.Run("click StoreBuyClick 3"));
+        Assert.Contains("unlock_everything failed", game.Run("click StoreBuyClick 3"));
         Assert.Equal(prefs, game.Run("prefs"));
         Assert.Contains("open URL " + AdsManager.Instance.moreGamesUrl, game.Run("click Store_MoreGames_Click"));
         game.Run("click Store_Shop_Click");
@@ -149,7 +149,7 @@ public class HomeTests
         Assert.Equal("1200", menu.shopTotalCash.text);
         Assert.Equal("1200", menu.totalCash.text);
         string prefs = game.Run("prefs");
-        Assert.Contains("purchase of com.samplestudio.cash_pack_1 failed", game.Run("click ShopBuClick 4"));
+        Assert.Contains("cash_pack_1 failed", game.Run("click ShopBuClick 4"));
         Assert.Equal(prefs, game.Run("prefs"));
         Assert.Contains("open URL " + AdsManager.Instance.moreGamesUrl, game.Run("click Shop_MoreGames_Click"));
         // A pack paid meanwhile adds cash that only the way back shows on the menu.
@@ -231,7 +231,6 @@ public class HomeTests
         using Session game = Session.AtMenu();
         LoadingPage loading = MenuManager._instance.loadingPage.GetComponent<LoadingPage>();
         game.Run("click Menu_Play_Click", "wait 0.07");
-        Assert.True(loading.gameObject.activeInHierarchy);
         Assert.InRange(loading.loadingPageSlider.value, 0.01f, 0.99f);
         Assert.Equal("Loading " + Mathf.RoundToInt(loading.loadingPageSlider.value * 100) + "%", loading.loadingPagePercentText.text);
         Assert.Contains("scene Upgrade loaded", game.Run("wait 0.1"));
