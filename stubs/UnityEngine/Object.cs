@@ -65,7 +65,6 @@ namespace UnityEngine
         internal bool active = true;
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name)
         {
