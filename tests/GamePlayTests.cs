@@ -4,6 +4,7 @@ using PlayerHost;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Session;
 
 public class GamePlayTests
 {
@@ -52,16 +53,6 @@ public class GamePlayTests
     static void Loads(Session game, string scene, params string[] clicks)
     {
         Assert.Contains("scene " + scene + " loaded", game.Run(clicks.Append("wait 0.3").ToArray()));
-    }
-
-    static void Shown(GameObject o)
-    {
-        Assert.Equal(Vector3.one, o.transform.localScale);
-    }
-
-    static void Hidden(GameObject o)
-    {
-        Assert.Equal(Vector3.zero, o.transform.localScale);
     }
 
     static string Label(GameObject o)

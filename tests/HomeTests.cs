@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Session;
 
 public class HomeTests
 {
@@ -14,16 +15,6 @@ public class HomeTests
     static T Named<T>(string name) where T : Component
     {
         return EngineLoop.Objects().First(o => o.name == name).GetComponent<T>();
-    }
-
-    static void Shown(GameObject page)
-    {
-        Assert.Equal(Vector3.one, page.transform.localScale);
-    }
-
-    static void Hidden(GameObject page)
-    {
-        Assert.Equal(Vector3.zero, page.transform.localScale);
     }
 
     [Fact]

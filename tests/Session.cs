@@ -60,7 +60,16 @@ public sealed class Session : IDisposable
         return output.ToString().Substring(start);
     }
 
-    public string Output { get { return output.ToString(); } }
+    /// <summary>Pages and buttons are shown and hidden by their scale, one or zero.</summary>
+    public static void Shown(GameObject shown)
+    {
+        Assert.Equal(Vector3.one, shown.transform.localScale);
+    }
+
+    public static void Hidden(GameObject hidden)
+    {
+        Assert.Equal(Vector3.zero, hidden.transform.localScale);
+    }
 
     public void Dispose()
     {

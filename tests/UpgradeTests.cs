@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Session;
 
 public class UpgradeTests
 {
@@ -13,16 +14,6 @@ public class UpgradeTests
         Session game = Session.AtMenu(setup);
         game.Run("click Menu_Play_Click", "wait 1.3", "click DicountBackClick");
         return game;
-    }
-
-    static void Shown(GameObject button)
-    {
-        Assert.Equal(Vector3.one, button.transform.localScale);
-    }
-
-    static void Hidden(GameObject button)
-    {
-        Assert.Equal(Vector3.zero, button.transform.localScale);
     }
 
     static void Details(UpgradeManager upgrade, int car, params double[] sliders)
