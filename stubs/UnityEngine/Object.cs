@@ -37,7 +37,6 @@ namespace UnityEngine
             if (!obj) return;
             if (obj is GameObject go) EngineLoop.DestroyObject(go);
             else if (obj is Component c) EngineLoop.DestroyComponent(c);
-            else obj.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object target)
