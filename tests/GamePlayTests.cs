@@ -206,9 +206,13 @@ public class GamePlayTests
         Park(game);
         Hidden(Popup(1));
         Assert.Equal(mode.parking2ndPos, mode.parkingSlot.transform.position);
+        Assert.Same(GameManager._instance.parkMaterials[1], mode.parkingSlot.GetComponent<Renderer>().material);
         Assert.True(mode.emptyParkingSlot.activeSelf);
         Assert.False(mode.parkingSlottoRemoveFor2ndParking.activeSelf);
-        Park(game, "leave Park_F1", "leave Park_F2", "leave Park_B1", "leave Park_B2");
+        // The markers moved away with the slot: the car has left them until it drives there.
+        game.Run("set gearSlider 0", "set gearSlider 3", "wait 4.6");
+        Hidden(Popup(1));
+        Park(game);
         Shown(Popup(1));
         Assert.Equal(new[] { 4 }, PlayGameServicesHandler.Instance.unlockedAchievements);
     }

@@ -19,7 +19,8 @@ namespace UnityEngine
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static List<KeyValuePair<MonoBehaviour, Coroutine>> endOfFrame = new List<KeyValuePair<MonoBehaviour, Coroutine>>();
-        static List<KeyValuePair<GameObject, Collider>> contacts = new List<KeyValuePair<GameObject, Collider>>();
+        // Each contact keeps where its two objects stood when it began: with no shapes here, a moved object has left.
+        static List<(GameObject body, Collider other, Vector3 bodyAt, Vector3 otherAt)> contacts = new List<(GameObject, Collider, Vector3, Vector3)>();
         static List<AsyncOperation> loads = new List<AsyncOperation>();
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int building, frameCount;
@@ -128,7 +129,7 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray()) Forget(c);
             foreach (Transform child in go.transform.children.ToArray()) Forget(child.gameObject);
             go.transform.destroyed = true;
-            contacts.RemoveAll(p => p.Key == go || p.Value.gameObject == go);
+            contacts.RemoveAll(p => p.body == go || p.other.gameObject == go);
         }
 
         static void Forget(Component c)
@@ -175,16 +176,19 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        /// <summary>The car's object starts touching a trigger: OnTriggerEnter now, OnTriggerStay each frame.</summary>
+        /// <summary>
+        /// The car's object starts touching a trigger: OnTriggerEnter now, OnTriggerStay each frame
+        /// until the contact ends or a script moves either object away.
+        /// </summary>
         public static void BeginContact(GameObject body, Collider other)
         {
-            contacts.Add(new KeyValuePair<GameObject, Collider>(body, other));
+            contacts.Add((body, other, body.transform.position, other.transform.position));
             SendAll(body, "OnTriggerEnter", other);
         }
 
         public static void EndContact(GameObject body, Collider other)
         {
-            if (contacts.RemoveAll(p => p.Key == body && p.Value == other) > 0) SendAll(body, "OnTriggerExit", other);
+            if (contacts.RemoveAll(p => p.body == body && p.other == other) > 0) SendAll(body, "OnTriggerExit", other);
         }
 
         static void SendAll(GameObject go, string methodName, object arg)
@@ -221,9 +225,11 @@ namespace UnityEngine
                     Send(mb, "Start");
                 }
             }
-            foreach (KeyValuePair<GameObject, Collider> p in contacts.ToArray())
+            foreach (var p in contacts.ToArray())
             {
-                if (contacts.Contains(p)) SendAll(p.Key, "OnTriggerStay", p.Value);
+                if (!contacts.Contains(p)) continue;
+                if (p.body.transform.position != p.bodyAt || p.other.transform.position != p.otherAt) EndContact(p.body, p.other);
+                else SendAll(p.body, "OnTriggerStay", p.other);
             }
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
