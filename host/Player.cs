@@ -156,9 +156,10 @@ namespace PlayerHost
             Console.WriteLine(seconds + " s passed");
         }
 
-        /// <summary>Each label the player can see: active, not scaled away, its canvas on, not faded out.</summary>
+        /// <summary>Whether all sound is paused, then each label the player can see: active, not scaled away, its canvas on, not faded out.</summary>
         void Show()
         {
+            if (AudioListener.pause) Console.WriteLine("all sound paused");
             foreach (GameObject go in EngineLoop.Objects())
             {
                 if (Hidden(go) != null) continue;
@@ -193,11 +194,12 @@ namespace PlayerHost
                 case Dropdown d: return "dropdown " + d.value + " \"" + d.captionText.text + "\"";
                 case Button b: return b.interactable ? "button" : "button not interactable";
                 case Image i: return "image " + (i.sprite ? i.sprite.name : "no sprite") + " " + i.color;
+                case SpriteRenderer sr: return "sprite " + (sr.sprite ? sr.sprite.name : "none");
                 case Renderer r: return "material " + (r.material ? r.material.name : "none");
                 case AudioSource a: return a.isPlaying ? "sound playing" : "sound stopped";
                 case TextMesh m: return "text \"" + m.text + "\"";
                 case RCC_CarControllerV3 car: return car.engineRunning ? "engine running" : "engine off";
-                case RCC_Camera cam: return "RCC camera " + cam.cameraMode;
+                case RCC_Camera cam: return "RCC camera " + cam.cameraMode + (cam.RCCSettingsInstance.useSteeringWheelForSteering ? " steering wheel" : " no steering wheel");
                 case Behaviour b: return c.GetType().Name + (b.enabled ? "" : " off");
                 default: return c.GetType().Name;
             }
