@@ -19,12 +19,19 @@ namespace UnityEngine
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static List<KeyValuePair<MonoBehaviour, Coroutine>> endOfFrame = new List<KeyValuePair<MonoBehaviour, Coroutine>>();
-        // Each contact keeps where its two objects stood when it began: with no shapes here, a moved object has left.
-        static List<(GameObject body, Collider other, Vector3 bodyAt, Vector3 otherAt)> contacts = new List<(GameObject, Collider, Vector3, Vector3)>();
+        static List<Contact> contacts = new List<Contact>();
         static List<AsyncOperation> loads = new List<AsyncOperation>();
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int building, frameCount;
         static List<MonoBehaviour> built = new List<MonoBehaviour>();
+
+        /// <summary>A car's object touching a trigger, with where both stood when it began: with no shapes here, a moved object has left.</summary>
+        class Contact
+        {
+            public GameObject body;
+            public Collider other;
+            public Vector3 bodyAt, otherAt;
+        }
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
@@ -182,7 +189,7 @@ namespace UnityEngine
         /// </summary>
         public static void BeginContact(GameObject body, Collider other)
         {
-            contacts.Add((body, other, body.transform.position, other.transform.position));
+            contacts.Add(new Contact { body = body, other = other, bodyAt = body.transform.position, otherAt = other.transform.position });
             SendAll(body, "OnTriggerEnter", other);
         }
 
@@ -225,7 +232,7 @@ namespace UnityEngine
                     Send(mb, "Start");
                 }
             }
-            foreach (var p in contacts.ToArray())
+            foreach (Contact p in contacts.ToArray())
             {
                 if (!contacts.Contains(p)) continue;
                 if (p.body.transform.position != p.bodyAt || p.other.transform.position != p.otherAt) EndContact(p.body, p.other);
