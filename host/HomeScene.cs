@@ -23,6 +23,7 @@ namespace PlayerHost
             menu.myCamera.AddComponent<Camera>();
             menu.myCamera.transform.position = new Vector3(0, 6, -14);
             menu.Car = Kit.Obj("Car", null, false);
+            menu.Car.transform.localEulerAngles = new Vector3(0, 120, 0);
             menu.Car.AddComponent<Collider>();
             menu.Car.AddComponent<RCC_CarControllerV3>();
             TutoParkingCheck parking = menu.Car.AddComponent<TutoParkingCheck>();

@@ -141,7 +141,7 @@ public class MenuManager : MonoBehaviour
         AlphaScript.AlphFade(TutorialUI[9], 0.0f, 2.0f, 0, iTween.EaseType.linear, true);
         character.SetActive(false);
         animCharacter.transform.position = new Vector3(character.transform.position.x, character.transform.position.y, character.transform.position.z);
-        animCharacter.transform.localEulerAngles = new Vector3(character.transform.localRotation.x, character.transform.localRotation.y, character.transform.localRotation.z);
+        animCharacter.transform.localEulerAngles = new Vector3(character.transform.localEulerAngles.x, character.transform.localEulerAngles.y, character.transform.localEulerAngles.z);
         animCharacter.SetActive(true);
     }
 
@@ -248,7 +248,7 @@ public class MenuManager : MonoBehaviour
     public void ShowEnterningAnim()
     {
         character.transform.position = new Vector3(Car.transform.GetChild(0).transform.position.x, Car.transform.GetChild(0).transform.position.y, Car.transform.GetChild(0).transform.position.z);
-        character.transform.localEulerAngles = new Vector3(Car.transform.localRotation.x, Car.transform.localRotation.y - 90, Car.transform.localRotation.z);
+        character.transform.localEulerAngles = new Vector3(Car.transform.localEulerAngles.x, Car.transform.localEulerAngles.y - 90, Car.transform.localEulerAngles.z);
     }
 
     public void OnTutoCanvas()

@@ -22,7 +22,12 @@ public class HomeTests
     {
         using Session game = Session.Start();
         Assert.False(MenuManager._instance.MenuUIButtons[0].activeSelf);
-        game.Run("click TutorialStartClick", "wait 2.5");
+        // The character stands turned a quarter left of the car, and the animated one takes its place.
+        Transform character = MenuManager._instance.character.transform;
+        Assert.Equal(MenuManager._instance.Car.transform.localEulerAngles.y - 90, character.localEulerAngles.y, 3);
+        game.Run("click TutorialStartClick");
+        Assert.Equal(character.localEulerAngles, MenuManager._instance.animCharacter.transform.localEulerAngles);
+        game.Run("wait 2.5");
         Assert.Equal("ACCELERATE", MenuManager._instance.helpText.text);
         Assert.True(MenuManager._instance.animCharacter.GetComponent<TutoEnterAnim>().closeDoorSound.isPlaying);
         game.Run("click HelpTextBgClick", "click HelpTextBgClick", "click HelpTextBgClick", "click HelpTextBgClick",
