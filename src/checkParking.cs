@@ -166,14 +166,14 @@ public class checkParking : MonoBehaviour
 
     public void CoinAnim()
     {
-        // Raises the coin 2 units over 0.2 s, then destroys it. currentCoin is one field, so a
-        // second coin picked up mid-tween replaces it.
+        // Raises the coin 2 units over 0.2 s, then destroys it. The tween hands that coin to
+        // OnTweenComplete, so a second coin picked up mid-tween does not take its place.
         iTween.MoveTo(currentCoin, iTween.Hash("y", currentCoin.transform.localPosition.y + 2f , "time", 0.2 
-        ,"easetype", iTween.EaseType.linear, "OnComplete", "OnTweenComplete", "OnCompleteTarget", this.gameObject));
+        ,"easetype", iTween.EaseType.linear, "OnComplete", "OnTweenComplete", "OnCompleteTarget", this.gameObject, "OnCompleteParams", currentCoin));
     }
 
-    public void OnTweenComplete()
+    public void OnTweenComplete(GameObject coin)
     {
-        Destroy(currentCoin);
+        Destroy(coin);
     }
 }

@@ -22,6 +22,7 @@ public class iTween : MonoBehaviour
     Vector3 start, end;
     string onComplete;
     GameObject onCompleteTarget;
+    object onCompleteParams;
 
     /// <summary>Pairs of key and value; keys are read in any letter case.</summary>
     public static Hashtable Hash(params object[] args)
@@ -61,6 +62,7 @@ public class iTween : MonoBehaviour
         if (args["islocal"] is bool local) tween.isLocal = local;
         tween.onComplete = args["oncomplete"] as string;
         tween.onCompleteTarget = args["oncompletetarget"] as GameObject;
+        tween.onCompleteParams = args["oncompleteparams"];
         if (from)
         {
             // From-tweens jump to the given values at once and tween back to where the object was.
@@ -120,7 +122,7 @@ public class iTween : MonoBehaviour
         if (loopType == LoopType.none && t >= 1)
         {
             Destroy(this);
-            if (onComplete != null) (onCompleteTarget ?? gameObject).SendMessage(onComplete);
+            if (onComplete != null) (onCompleteTarget ?? gameObject).SendMessage(onComplete, onCompleteParams);
         }
     }
 

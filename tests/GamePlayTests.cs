@@ -222,20 +222,25 @@ public class GamePlayTests
     {
         using Session game = Playing(0);
         GameObject coin = GameObject.FindGameObjectWithTag("Coin");
+        GameObject second = UnityEngine.Object.Instantiate(coin, coin.transform.position + new Vector3(3, 0, 0), Quaternion.identity);
         float height = coin.transform.position.y;
         game.Run("touch coin");
         Assert.Equal("1", UI.coinsTextGameplay.text);
         Assert.True(UI.coinPickSound.isPlaying);
         game.Run("wait 0.1");
         Assert.InRange(coin.transform.position.y, height + 0.5f, height + 1.9f);
-        game.Run("wait 0.2");
+        // A second coin picked up while the first rises: each goes once its own rise ends.
+        game.Run("touch coin(Clone)", "wait 0.1");
         Assert.True(coin == null);
+        Assert.False(second == null);
+        game.Run("wait 0.2");
+        Assert.True(second == null);
         // Parked after a minute: the next time band.
         string output = game.Run("wait 65") + Park(game);
-        int cash = int.Parse(Label(UI.LC_UI[17])) - 10;
+        int cash = int.Parse(Label(UI.LC_UI[17])) - 20;
         Assert.InRange(cash, 600, 799);
         Assert.Contains("Play Games: score " + cash + " sent", output);
-        Assert.Equal("1", Label(UI.LC_UI[18]));
+        Assert.Equal("2", Label(UI.LC_UI[18]));
     }
 
     [Fact]
@@ -298,9 +303,13 @@ public class GamePlayTests
         game.Run("click CloseBtnClick", "wait 2");
         Assert.Equal(1f, Time.timeScale);
         Assert.NotEqual(timer, UI.timerText.text);
+        // Markers touched before the retry do not count in the new start.
+        game.Run(Markers.Take(3).ToArray());
         Loads(game, "GamePlay", "click PauseButtonClick", "click Pause_Retry_Click");
         Assert.Equal(1f, Time.timeScale);
         game.Run(Play);
+        game.Run(Markers[3]);
+        Assert.Same(GameManager._instance.parkMaterials[1], GameObject.FindGameObjectWithTag("ParkSlot").GetComponent<Renderer>().material);
         Loads(game, "Home", "click PauseButtonClick", "click Pause_Home_Click");
     }
 

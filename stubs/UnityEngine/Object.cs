@@ -133,12 +133,12 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Calls the named method on every script of this object, private ones too.</summary>
-        public void SendMessage(string methodName)
+        /// <summary>Calls the named method on every script of this object, private ones too, with the value if one is given.</summary>
+        public void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour mb) EngineLoop.Send(mb, methodName);
+                if (c is MonoBehaviour mb) EngineLoop.Send(mb, methodName, value == null ? new object[0] : new[] { value });
             }
         }
     }
