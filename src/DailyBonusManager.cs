@@ -166,9 +166,9 @@ public class DailyBonusManager : MonoBehaviour
             {
                 MenuManager._instance.MenuUIButtons[i].SetActive(true);
             }
+			// Refreshes the cash shown after a claim has added to it.
+			MenuManager._instance.UpdateAllCashText();
         }
-		// Refreshes the cash shown after a claim has added to it.
-		MenuManager._instance.UpdateAllCashText();
     }
 
 

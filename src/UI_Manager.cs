@@ -563,11 +563,11 @@ public class UI_Manager : MonoBehaviour
 
 		iTween.MoveTo (LC_UI [0], iTween.Hash ("y", 240, "time", 0.3f, "delay", 0.8f, "easetype", iTween.EaseType.linear, "islocal", true));
 
-		iTween.ScaleFrom (LC_UI [4], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 0.8f, "easetpe", iTween.EaseType.linear));
-		iTween.ScaleFrom (LC_UI [5], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 0.9f, "easetpe", iTween.EaseType.linear));
-		iTween.ScaleFrom (LC_UI [6], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 1f, "easetpe", iTween.EaseType.linear));
-		iTween.ScaleFrom (LC_UI [7], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 1.1f, "easetpe", iTween.EaseType.linear));
-		iTween.ScaleFrom (LC_UI [8], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 1.2f, "easetpe", iTween.EaseType.linear));
+		iTween.ScaleFrom (LC_UI [4], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 0.8f, "easetype", iTween.EaseType.linear));
+		iTween.ScaleFrom (LC_UI [5], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 0.9f, "easetype", iTween.EaseType.linear));
+		iTween.ScaleFrom (LC_UI [6], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 1f, "easetype", iTween.EaseType.linear));
+		iTween.ScaleFrom (LC_UI [7], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 1.1f, "easetype", iTween.EaseType.linear));
+		iTween.ScaleFrom (LC_UI [8], iTween.Hash ("x", 0, "y", 0, "z", 0, "time", 0.2f, "delay", 1.2f, "easetype", iTween.EaseType.linear));
 
 		iTween.MoveFrom (LC_UI [9], iTween.Hash ("y", -50, "time", 0.2f, "delay", 1.3f, "easetype", iTween.EaseType.easeOutBack));
 		iTween.MoveFrom (LC_UI [10], iTween.Hash ("y", -50, "time", 0.2f, "delay", 1.35f, "easetype", iTween.EaseType.easeOutBack));

@@ -42,6 +42,7 @@ public class UpgradeManager : MonoBehaviour
     public int[] GetCarVideoCount;
 
     public static UpgradeManager _instance;
+    int sharedCarIndex;
 
     
 
@@ -274,14 +275,14 @@ public class UpgradeManager : MonoBehaviour
     public void Upgrade_Share_Click()
     {
         FacebookHandler.Instance.Share();
-        // Unlocks after a fixed 0.8 s whether or not the share finished, and uses whatever car is
-        // current at that moment.
+        // Unlocks after a fixed 0.8 s whether or not the share finished, the car shown at the click.
+        sharedCarIndex = StaticVariableClass.CurrentCarIndex;
         Invoke("UnlockCarWithDelay", 0.8f);
     }
 
     public void UnlockCarWithDelay()
     {
-        PlayerPrefs.SetInt("CarLockStatus" + StaticVariableClass.CurrentCarIndex, 0);
+        PlayerPrefs.SetInt("CarLockStatus" + sharedCarIndex, 0);
         CheckLockStatus();
     }
 
@@ -465,21 +466,20 @@ public class UpgradeManager : MonoBehaviour
 
     public void CheckAchievementUnlockInUpgrade()
     {
-        // Only the first matching branch fires, so once car 1 is unlocked the later achievements
-        // are never sent from here.
+        // Each unlocked car among cars 1 to 4 sends its achievement.
         if (PlayerPrefs.GetInt("CarLockStatus" + 1) == 0)
         {
             PlayGameServicesHandler.Instance.UnlockAchievement(1);
         }
-        else if (PlayerPrefs.GetInt("CarLockStatus" + 2) == 0)
+        if (PlayerPrefs.GetInt("CarLockStatus" + 2) == 0)
         {
             PlayGameServicesHandler.Instance.UnlockAchievement(3);
         }
-        else if (PlayerPrefs.GetInt("CarLockStatus" + 3) == 0)
+        if (PlayerPrefs.GetInt("CarLockStatus" + 3) == 0)
         {
             PlayGameServicesHandler.Instance.UnlockAchievement(5);
         }
-        else if (PlayerPrefs.GetInt("CarLockStatus" + 4) == 0)
+        if (PlayerPrefs.GetInt("CarLockStatus" + 4) == 0)
         {
             PlayGameServicesHandler.Instance.UnlockAchievement(7);
         }
