@@ -479,9 +479,10 @@ public class UI_Manager : MonoBehaviour
 		if (timeCompleted) {
 			timeCompleted = false;
 			parkStarted = true;
-			// A revive gives 15 seconds: FloorToInt(0.25) is 0 minutes.
-			minutes = Mathf.FloorToInt (0.25f);
-			seconds = Mathf.RoundToInt (15f);
+			// A revive gives 15 seconds, split into minutes and seconds as GamePlayUION splits a
+			// level's time.
+			minutes = Mathf.FloorToInt (15f / 60);
+			seconds = Mathf.RoundToInt (15f % 60);
 		}
 
 		// OnParkImages is called once for each park image.
