@@ -532,19 +532,19 @@ public class UI_Manager : MonoBehaviour
 
 		// Elapsed play time: the level's full time minus what is left on the clock. Example: a 180
 		// s level finished with 1:20 left gives 180 - 80 = 100 s, shown as 01:40.
-		float temp = currentLevelTime - (minutes * 60 + seconds);
-		LC_UI [16].GetComponent<Text> ().text = Mathf.FloorToInt (temp / 60).ToString ("00") + ":" + Mathf.RoundToInt (temp % 60).ToString ("00");
+		float timeTaken = currentLevelTime - (minutes * 60 + seconds);
+		LC_UI [16].GetComponent<Text> ().text = Mathf.FloorToInt (timeTaken / 60).ToString ("00") + ":" + Mathf.RoundToInt (timeTaken % 60).ToString ("00");
 
 		// Cash depends on whole elapsed minutes: under 1 min gives 800-999, under 2 gives 600-799,
 		// under 3 gives 400-599, under 4 gives 200-399. Range on ints excludes the upper bound. At
 		// 4 minutes or more no branch runs and lcCash keeps its earlier value.
-		if (Mathf.FloorToInt (temp / 60) <= 0) {
+		if (Mathf.FloorToInt (timeTaken / 60) <= 0) {
 			lcCash = UnityEngine.Random.Range (800, 1000);
-		}else if (Mathf.FloorToInt (temp / 60) <= 1) {
+		}else if (Mathf.FloorToInt (timeTaken / 60) <= 1) {
 			lcCash = UnityEngine.Random.Range (600, 800);
-		}else if (Mathf.FloorToInt (temp / 60) <= 2) {
+		}else if (Mathf.FloorToInt (timeTaken / 60) <= 2) {
 			lcCash = UnityEngine.Random.Range (400, 600);
-		}else if (Mathf.FloorToInt (temp / 60) <= 3) {
+		}else if (Mathf.FloorToInt (timeTaken / 60) <= 3) {
 			lcCash = UnityEngine.Random.Range (200, 400);
 		}
 
