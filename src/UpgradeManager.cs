@@ -391,19 +391,19 @@ public class UpgradeManager : MonoBehaviour
     {
         // Counts unlocked cars; only when every car is unlocked is the flag set and the unlock-all
         // button hidden.
-        int unlockIndex = 0;
+        int unlockedCount = 0;
         for(int i =0;i < AllVehicles.Length; i++)
         {
             if(PlayerPrefs.GetInt("CarLockStatus" + i) == 0) //0 Means Unlocked
             {
-                unlockIndex++;
+                unlockedCount++;
                 
             }
         }
 
-        print(unlockIndex);
+        print(unlockedCount);
 
-        if(unlockIndex == AllVehicles.Length)
+        if(unlockedCount == AllVehicles.Length)
         {
             PlayerPrefs.SetString("AllCarsUnlocked", "true");
             unlockAllCarsBtn.SetActive(false);
