@@ -20,7 +20,7 @@ public class TutoEnterAnim : MonoBehaviour {
 	{
 		// Returns the door to the car's y angle; the close sound plays only once the tween
 		// finishes, via PlayingCloseDoorSound.
-		iTween.RotateTo(MenuManager._instance.Car.transform.transform.GetChild(1).gameObject, iTween.Hash("y", 
+		iTween.RotateTo(MenuManager._instance.Car.transform.GetChild(1).gameObject, iTween.Hash("y", 
 		MenuManager._instance.Car.transform.localEulerAngles.y, "time", 0.2, "easetype", iTween.EaseType.linear,"oncomplete","PlayingCloseDoorSound","oncompletetarget",gameObject));
 		// Lowers the character by 0.5 on each call, so repeated calls keep moving it down.
 		MenuManager._instance.animCharacter.transform.position = new Vector3(MenuManager._instance.animCharacter.transform.position.x,MenuManager._instance.animCharacter.transform.position.y-0.5f,
