@@ -172,8 +172,9 @@ namespace PlayerHost
 
         void Look(string name)
         {
-            GameObject go = EngineLoop.Objects().Where(o => o.name == name).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
-            if (!go) { Console.WriteLine("no object named " + name); return; }
+            Transform found = Find<Transform>(name);
+            if (!found) { Console.WriteLine("no object named " + name); return; }
+            GameObject go = found.gameObject;
             List<string> parts = new List<string>
             {
                 Hidden(go) ?? "shown", "position " + go.transform.position, "rotation " + go.transform.eulerAngles, "scale " + go.transform.localScale
