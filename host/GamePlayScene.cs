@@ -36,18 +36,18 @@ namespace PlayerHost
             game.hoardingGamePlaySet = Kit.Obj("hoardingGamePlaySet");
             game.parkMaterials = new[] { new Material("parkGreen"), new Material("parkYellow") };
 
-            game.myTimer = new float[25];
-            game.AllLevels = new GameObject[25];
-            vehicles.carSpwanPosition = new Vector3[25];
-            vehicles.carSpwanRotation = new Quaternion[25];
-            for (int i = 0; i < 25; i++)
+            game.myTimer = new float[StaticVariableClass.TotalLevelsInGame];
+            game.AllLevels = new GameObject[StaticVariableClass.TotalLevelsInGame];
+            vehicles.carSpwanPosition = new Vector3[StaticVariableClass.TotalLevelsInGame];
+            vehicles.carSpwanRotation = new Quaternion[StaticVariableClass.TotalLevelsInGame];
+            for (int i = 0; i < StaticVariableClass.TotalLevelsInGame; i++)
             {
                 game.myTimer[i] = 90 + 30 * (i / 5);
                 game.AllLevels[i] = Level(i + 1, game.parkMaterials[1]);
                 vehicles.carSpwanPosition[i] = new Vector3(4 * i, 0, -20);
                 vehicles.carSpwanRotation[i] = Quaternion.Euler(0, 10 * i, 0);
             }
-            vehicles.AllVehicles = new GameObject[11];
+            vehicles.AllVehicles = new GameObject[StaticVariableClass.TotalCarsInGame];
             for (int i = 0; i < vehicles.AllVehicles.Length; i++)
             {
                 vehicles.AllVehicles[i] = Car(i);
